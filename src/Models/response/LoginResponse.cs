@@ -1,0 +1,7 @@
+namespace LockyWinBlocker.Models.response
+{
+    class LoginResponse
+    {
+        public string accessToken { get; set; }
+    }
+}

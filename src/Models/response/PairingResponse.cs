@@ -1,0 +1,7 @@
+namespace LockyWinBlocker.Models.response
+{
+    class PairingResponse
+    {
+        public string refreshToken { get; set; }
+    }
+}
