@@ -23,7 +23,7 @@ namespace LockyWinBlocker
                 MenuItem exitMenuItem = new MenuItem("Exit", new EventHandler(Exit));
 
                 notifyIcon.Text = "LockyWinBlocker";
-                notifyIcon.Icon = Properties.Resources.LockyWin;
+                notifyIcon.Icon = Resource.Icon;
                 notifyIcon.DoubleClick += new EventHandler(ShowBlocker);
                 notifyIcon.ContextMenu = new ContextMenu(new MenuItem[] { openWinLocky, exitMenuItem });
                 HighestPrivaleges();

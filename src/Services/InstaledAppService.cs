@@ -22,9 +22,9 @@ namespace LockyWinBlocker.Services
 
         public InstaledAppService()
         {
-            // Uses the root of the system drive, so "C:\Windows\System32" gives "C:\" and the
-            // shared Start Menu folder under ProgramData on that drive.
-            string path = Path.GetPathRoot(Environment.SystemDirectory);
+            // Uses the root of the system drive, so "C:" gives "C:\" and the shared Start Menu
+            // folder under ProgramData on that drive.
+            string path = Environment.GetEnvironmentVariable("SystemDrive") + @"\";
             startDirectory = path + @"ProgramData\Microsoft\Windows\Start Menu\Programs";
             installApp = new List<InstalledAppDto>();
             // Stays null until addRegList runs; every method that walks registryList throws if
@@ -706,7 +706,7 @@ namespace LockyWinBlocker.Services
         public void CheckSystemDir()
         {
 
-            string sysdir = Environment.GetFolderPath(Environment.SpecialFolder.System).ToLower();
+            string sysdir = Environment.ExpandEnvironmentVariables(@"%SystemRoot%\System32").ToLower();
 
             foreach(InstalledAppDto item in installApp.ToList())
             {

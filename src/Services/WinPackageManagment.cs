@@ -11,7 +11,7 @@ namespace LockyWinBlocker.Services
     {
         public static List<InstalledAppDto> getWinStoreApp()
         { 
-            string systemDrive = Path.GetPathRoot(Environment.SystemDirectory);
+            string systemDrive = Environment.GetEnvironmentVariable("SystemDrive") + @"\";
             List<InstalledAppDto> lista = new List<InstalledAppDto>();
             var pm = new PackageManager();
 

@@ -105,4 +105,36 @@ namespace Shell32
 		[return: MarshalAs(UnmanagedType.Interface)]
 		FolderItem Item([In][Optional][MarshalAs(UnmanagedType.Struct)] object index);
 	}
+
+	/// <summary>
+	/// The Shell itself (Shell.Application); NameSpace opens a folder by its path.
+	/// </summary>
+	[ComImport]
+	[TypeIdentifier]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[Guid("D8F015C0-C278-11CE-A49E-444553540000")]
+	public interface Shell
+	{
+		[DispId(1610743810)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		Folder NameSpace([In][MarshalAs(UnmanagedType.Struct)] object vDir);
+	}
+
+	/// <summary>
+	/// What FolderItem.GetLink gives for a shortcut; Path is the shortcut's target.
+	/// </summary>
+	[ComImport]
+	[TypeIdentifier]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[Guid("88A05C00-F000-11CE-8350-444553540000")]
+	public interface ShellLinkObject
+	{
+		[DispId(1610743808)]
+		string Path
+		{
+			[DispId(1610743808)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+	}
 }

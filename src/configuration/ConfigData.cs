@@ -9,9 +9,9 @@ namespace LockyWinBlocker.configuration
 
         /// <summary>
         /// Base address; endpoint names like "pair" and "login" are appended directly, so it must
-        /// end with "/".
+        /// end with "/". The environment variable LOCKY_API_URL, where set, takes its place.
         /// </summary>
-        public static String url = "https://kid-api.example/locky-api/v1/kid/";
+        public static String url = Environment.GetEnvironmentVariable("LOCKY_API_URL") ?? "https://kid-api.example/locky-api/v1/kid/";
         /// <summary>
         /// Two DNS servers, comma separated, used by the family-safe DNS setting.
         /// </summary>
