@@ -18,47 +18,44 @@ namespace LockyWinBlocker.Tests
     public class ProgramJobTests
     {
         [Fact]
-        public async Task ManualModeEndsBlockedAppsOnlyWhenAppsAreLocked()
+        public Task ManualModeEndsBlockedAppsOnlyWhenAppsAreLocked()
         {
-            using (TestMachine machine = new TestMachine())
-            {
-                string exe = machine.AddApp("Gra");
-                machine.SetProfile(new { lockMode = "MANUAL", applicationsLocked = false, blocked = new[] { "Gra" } });
-                WinLockyControler controler = await machine.StartedControler();
-                Process game = machine.Run(exe);
-
-                Assert.False(controler.SetWinLockySetting());
-                Assert.False(game.HasExited);
-
-                machine.SetProfile(new { lockMode = "MANUAL", applicationsLocked = true, blocked = new[] { "Gra" } });
-                await controler.getChildProfile();
-                Assert.True(controler.SetWinLockySetting());
-                Assert.True(game.WaitForExit(5000));
-            }
+            return AssertBlockedAppEndsOnlyWithSecondProfile(
+                new { lockMode = "MANUAL", applicationsLocked = false, blocked = new[] { "Gra" } },
+                new { lockMode = "MANUAL", applicationsLocked = true, blocked = new[] { "Gra" } });
         }
 
         [Fact]
-        public async Task ScheduleModeBlocksOnlyWhileAScheduleIsActive()
+        public Task ScheduleModeBlocksOnlyWhileAScheduleIsActive()
+        {
+            DateTime today = DateTime.Today;
+            Func<DayOfWeek, object> profile = day => new
+            {
+                lockMode = "SCHEDULE",
+                applicationsLocked = true,
+                blocked = new[] { "Gra" },
+                schedules = new[] { new { name = "Lekcje", applicationsLocked = true, start = today, end = today.AddDays(1).AddSeconds(-1), activeDay = day } }
+            };
+            return AssertBlockedAppEndsOnlyWithSecondProfile(profile(today.AddDays(1).DayOfWeek), profile(today.DayOfWeek));
+        }
+
+        /// <summary>
+        /// With the first profile the running app "Gra" is left alone and SetWinLockySetting gives
+        /// false; after the second is fetched, it ends the app and gives true.
+        /// </summary>
+        private static async Task AssertBlockedAppEndsOnlyWithSecondProfile(object leavesIt, object endsIt)
         {
             using (TestMachine machine = new TestMachine())
             {
                 string exe = machine.AddApp("Gra");
-                DateTime today = DateTime.Today;
-                Func<DayOfWeek, object> profile = day => new
-                {
-                    lockMode = "SCHEDULE",
-                    applicationsLocked = true,
-                    blocked = new[] { "Gra" },
-                    schedules = new[] { new { name = "Lekcje", applicationsLocked = true, start = today, end = today.AddDays(1).AddSeconds(-1), activeDay = day } }
-                };
-                machine.SetProfile(profile(today.AddDays(1).DayOfWeek));
+                machine.SetProfile(leavesIt);
                 WinLockyControler controler = await machine.StartedControler();
                 Process game = machine.Run(exe);
 
                 Assert.False(controler.SetWinLockySetting());
                 Assert.False(game.HasExited);
 
-                machine.SetProfile(profile(today.DayOfWeek));
+                machine.SetProfile(endsIt);
                 await controler.getChildProfile();
                 Assert.True(controler.SetWinLockySetting());
                 Assert.True(game.WaitForExit(5000));
