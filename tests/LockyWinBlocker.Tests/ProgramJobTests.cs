@@ -1,5 +1,6 @@
 using LockyWinBlocker.Controlers;
 using LockyWinBlocker.Services;
+using LockyWinBlocker.util;
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -85,49 +86,103 @@ namespace LockyWinBlocker.Tests
                 machine.AddApp("Gra");
                 machine.SetProfile(new { lockMode = "MANUAL", internetLocked = true, blocked = new[] { "Gra" } });
                 WinRegistryServices.RegistryWinLocky(TestMachine.ChildId, TestMachine.Pin);
-                SynchronizationContext previous = SynchronizationContext.Current;
-                UiThreadContext ui = new UiThreadContext();
+                WithShownForm((form, click, ui) =>
+                {
+                    ui.RunToEnd(form.initLockyBlocker);
+
+                    string[] profile = click("Szczegóły profilu dziecka");
+                    Assert.Equal("Tryb blokowania: MANUAL", profile[0]);
+                    Assert.Contains("Blokowanie Internetu: True", profile);
+                    Assert.Equal("Gra", profile.Last());
+                    Assert.Equal(new[] { "Lista zainstalowanych apliakcji: 1", "Gra" },
+                        click("Zainstalowane aplikacje").Where(line => !line.StartsWith("--")));
+                    AssertSyncedMessages(click("Komunikaty systemu"));
+                });
+            }
+        }
+
+        [Fact]
+        public void RestartSyncsForTheChildNowInTheRegistry()
+        {
+            using (TestMachine machine = new TestMachine())
+            {
+                machine.AddApp("Gra");
+                WithShownForm((form, click, ui) =>
+                {
+                    // Started unpaired; the child is paired in the registry afterwards.
+                    ui.RunToEnd(form.initLockyBlocker);
+                    Assert.Contains(click("Komunikaty systemu"), line => line.EndsWith("Nie udalo sie zalogowac lub brak parowania z kontem"));
+                    WinRegistryServices.RegistryWinLocky(TestMachine.ChildId, TestMachine.Pin);
+
+                    ui.RunToEnd(() => click("Restart "));
+                    lock (machine.Server)
+                    {
+                        Assert.Equal(new[] { "Gra" }, machine.Server.Applications[TestMachine.ChildId].PropertyValues().Select(name => (string)name));
+                    }
+                    AssertSyncedMessages(click("Komunikaty systemu"));
+                });
+            }
+        }
+
+        [Fact]
+        public void ClosingHidesTheWindowUntilTheTrayExitAllowsIt()
+        {
+            WithShownForm((form, click, ui) =>
+            {
                 try
                 {
-                    using (Form1 form = new Form1())
-                    {
-                        form.Show();
-                        ListBox list = form.Controls.OfType<ListBox>().Single();
-                        MenuStrip menu = form.Controls.OfType<MenuStrip>().Single();
-                        Func<string, string[]> click = text =>
-                        {
-                            menu.Items.OfType<ToolStripMenuItem>().SelectMany(top => top.DropDownItems.OfType<ToolStripMenuItem>())
-                                .Single(item => item.Text == text).PerformClick();
-                            return list.Items.Cast<string>().ToArray();
-                        };
+                    form.Close();
+                    Assert.False(form.Visible);
+                    Assert.False(form.IsDisposed);
 
-                        // The start's sync goes on on this thread; it has ended when the profile
-                        // lists the blocked app.
-                        ui.Run(form.initLockyBlocker);
-                        Stopwatch wait = Stopwatch.StartNew();
-                        while (!click("Szczegóły profilu dziecka").Contains("Gra") && wait.ElapsedMilliseconds < 20000)
-                        {
-                            ui.Run(() => { });
-                            Application.DoEvents();
-                            Thread.Sleep(20);
-                        }
-
-                        string[] profile = click("Szczegóły profilu dziecka");
-                        Assert.Equal("Tryb blokowania: MANUAL", profile[0]);
-                        Assert.Contains("Blokowanie Internetu: True", profile);
-                        Assert.Equal("Gra", profile.Last());
-                        Assert.Equal(new[] { "Lista zainstalowanych apliakcji: 1", "Gra" },
-                            click("Zainstalowane aplikacje").Where(line => !line.StartsWith("--")));
-                        string[] messages = click("Komunikaty systemu");
-                        Assert.EndsWith("Wysylka OK", messages[1]);
-                        Assert.EndsWith("Inicjalizacja OK", messages[2]);
-                        Assert.StartsWith("Wykryty system operacyjny", messages[3]);
-                    }
+                    WinRegistryManagment.closeStatus = false;
+                    form.Show();
+                    form.Close();
+                    Assert.True(form.IsDisposed);
                 }
                 finally
                 {
-                    SynchronizationContext.SetSynchronizationContext(previous);
+                    WinRegistryManagment.closeStatus = true;
                 }
+            });
+        }
+
+        /// <summary>
+        /// Newest first, after the list's heading: one whole sync from the log's new start.
+        /// </summary>
+        private static void AssertSyncedMessages(string[] messages)
+        {
+            Assert.Equal(4, messages.Length);
+            Assert.EndsWith("Wysylka OK", messages[1]);
+            Assert.EndsWith("Inicjalizacja OK", messages[2]);
+            Assert.StartsWith("Wykryty system operacyjny", messages[3]);
+        }
+
+        /// <summary>
+        /// Shows a new Form1 and runs the test on it; click(text) clicks that menu item and gives
+        /// the list box's lines.
+        /// </summary>
+        private static void WithShownForm(Action<Form1, Func<string, string[]>, UiThreadContext> test)
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            try
+            {
+                using (Form1 form = new Form1())
+                {
+                    form.Show();
+                    ListBox list = form.Controls.OfType<ListBox>().Single();
+                    MenuStrip menu = form.Controls.OfType<MenuStrip>().Single();
+                    test(form, text =>
+                    {
+                        menu.Items.OfType<ToolStripMenuItem>().SelectMany(top => top.DropDownItems.OfType<ToolStripMenuItem>())
+                            .Single(item => item.Text == text).PerformClick();
+                        return list.Items.Cast<string>().ToArray();
+                    }, new UiThreadContext());
+                }
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
             }
         }
     }
@@ -146,18 +201,39 @@ namespace LockyWinBlocker.Tests
             posted.Enqueue(() => callback(state));
         }
 
-        /// <summary>
-        /// Runs the action, then what has been posted so far, with this context current (Mono's
-        /// windows put their own in its place).
-        /// </summary>
-        public void Run(Action action)
+        // The async void methods begun on this context and not yet ended.
+        private int running;
+
+        public override void OperationStarted()
         {
-            SetSynchronizationContext(this);
-            action();
-            while (posted.TryDequeue(out action))
+            Interlocked.Increment(ref running);
+        }
+
+        public override void OperationCompleted()
+        {
+            Interlocked.Decrement(ref running);
+        }
+
+        /// <summary>
+        /// Runs the action with this context current (Mono's windows put their own in its place),
+        /// then what is posted, until the async void methods it began have ended (at most 20 s).
+        /// </summary>
+        public void RunToEnd(Action action)
+        {
+            Stopwatch wait = Stopwatch.StartNew();
+            do
             {
+                SetSynchronizationContext(this);
                 action();
+                action = () => { };
+                while (posted.TryDequeue(out Action next))
+                {
+                    next();
+                }
+                Application.DoEvents();
+                Thread.Sleep(20);
             }
+            while (running > 0 && wait.ElapsedMilliseconds < 20000);
         }
     }
 }
