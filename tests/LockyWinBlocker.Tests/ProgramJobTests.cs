@@ -115,10 +115,7 @@ namespace LockyWinBlocker.Tests
                     WinRegistryServices.RegistryWinLocky(TestMachine.ChildId, TestMachine.Pin);
 
                     ui.RunToEnd(() => click("Restart "));
-                    lock (machine.Server)
-                    {
-                        Assert.Equal(new[] { "Gra" }, machine.Server.Applications[TestMachine.ChildId].PropertyValues().Select(name => (string)name));
-                    }
+                    Assert.Equal(new[] { "Gra" }, machine.Server.Applications[TestMachine.ChildId].PropertyValues().Select(name => (string)name));
                     AssertSyncedMessages(click("Komunikaty systemu"));
                 });
             }
