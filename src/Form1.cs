@@ -57,6 +57,7 @@ namespace LockyWinBlocker
             else
             {
                 LockyMessage.Add(time + "   Inicjalizacja OK");
+                isparing = true;
                 SendingAppList.Enabled = true;
                 getProfileTimer.Enabled = true;
             }
@@ -280,6 +281,7 @@ namespace LockyWinBlocker
                         isparing = false;
                         SendingAppList.Enabled = false;
                         getProfileTimer.Enabled = false;
+                        BlockApp.Enabled = false;
                         ReadLockyMeesage();
 
                     }

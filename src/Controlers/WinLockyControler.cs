@@ -189,11 +189,15 @@ namespace LockyWinBlocker.Controlers
             }
             readLockedApp();
             
-            // With no previous snapshot, allowApp keeps its old contents, so nothing is passed
-            // back for re-allowing.
+            // With no previous snapshot nothing was dropped, so nothing is passed back for
+            // re-allowing.
             if(oldexeList.Count>0)
             {
                 this.allowApp = CollectionMapping.Comparer(this.blockedFullExeFile, oldexeList);
+            }
+            else
+            {
+                this.allowApp.Clear();
             }
             
 
@@ -500,6 +504,7 @@ namespace LockyWinBlocker.Controlers
 
 
                     }
+                    foreach (Process process in processes) process.Dispose();
 
                 }
             }

@@ -189,7 +189,7 @@ namespace LockyWinBlocker.Services
         {
             INetFwPolicy2 fwPolicy2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
 
-            foreach (var rule in fwPolicy2.Rules.Cast<INetFwRule>().Where(rule => rule.Name.Contains("LockyBan:"))) //remove only locky rules
+            foreach (var rule in fwPolicy2.Rules.Cast<INetFwRule>().Where(rule => rule.Name.Contains("LockyBan:")).ToList()) //remove only locky rules
             {
                 fwPolicy2.Rules.Remove(rule.Name);
             }
@@ -207,7 +207,7 @@ namespace LockyWinBlocker.Services
         {
             INetFwPolicy2 fwPolicy2 = (INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
 
-            var rulas = fwPolicy2.Rules.Cast<INetFwRule>().Where(rule => rule.Name.Equals(path, StringComparison.InvariantCulture)).ToList();
+            var rulas = fwPolicy2.Rules.Cast<INetFwRule>().Where(rule => rule.Name.Equals("LockyBan: " + Path.GetFileName(path), StringComparison.InvariantCulture)).ToList();
             foreach (var rule in rulas)
             {
                 fwPolicy2.Rules.Remove(rule.Name);

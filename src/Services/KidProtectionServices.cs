@@ -10,7 +10,7 @@ namespace LockyWinBlocker.Services
 		{
 
 			string[] childProtectionDNSS = ConfigData.childProtectionDNS.Split(',');
-			string[] getDns = NetworkManagement.GetDNS();
+			string[] getDns = NetworkManagement.GetDNS() ?? new string[] { "" };
 			string lastDns = "";
 
 			// Restores the saved DNS only when the first current server is the first filter
@@ -40,7 +40,7 @@ namespace LockyWinBlocker.Services
 
 			string[] childProtectionDNS = ConfigData.childProtectionDNS.Split(',');
 			
-			string[] getDns = NetworkManagement.GetDNS();
+			string[] getDns = NetworkManagement.GetDNS() ?? new string[] { "" };
 			
 			// Only saves the current DNS when the filter isn't already set, so enabling twice does
 			// not overwrite the saved settings with the filter's own servers.

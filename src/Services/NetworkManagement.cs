@@ -244,8 +244,7 @@ namespace LockyWinBlocker.Services
 
 			foreach (ManagementObject mo in mc.GetInstances())
 			{
-				// Needs an exact Caption match, unlike the Contains checks elsewhere.
-				if ((bool)mo["IPEnabled"] == true && mo["Caption"].Equals(activeNetworkAdapter.Description))
+				if ((bool)mo["IPEnabled"] == true && mo["Caption"].ToString().Contains(activeNetworkAdapter.Description))
 				{
 					ManagementBaseObject setDNS = mo.GetMethodParameters("SetDNSServerSearchOrder");
 					setDNS["DNSServerSearchOrder"] = DNS.Split(',');

@@ -46,6 +46,7 @@ namespace LockyWinBlocker.Services
                     process.Kill();
                     process.WaitForExit();
 
+                    foreach (var item in processes) item.Dispose();
                     processes = Process.GetProcessesByName(deny);
 
                     if(isFirst)

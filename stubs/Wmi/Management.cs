@@ -33,9 +33,10 @@ namespace System.Management
         /// </summary>
         private static readonly Dictionary<string, string[]> dnsSet = new Dictionary<string, string[]>();
 
-        internal ManagementObject(NetworkInterface nic)
+        internal ManagementObject(NetworkInterface nic, int index)
         {
-            this["Caption"] = nic.Description;
+            // As in WMI, the caption is the description behind the adapter's index.
+            this["Caption"] = "[" + index.ToString("D8") + "] " + nic.Description;
             this["Description"] = nic.Description;
             this["IPEnabled"] = nic.OperationalStatus == OperationalStatus.Up
                 && nic.GetIPProperties().UnicastAddresses.Count > 0;
@@ -107,7 +108,7 @@ namespace System.Management
                 throw new NotSupportedException(className + " is not part of this stand-in");
             }
             return new ManagementObjectCollection(NetworkInterface.GetAllNetworkInterfaces()
-                .Select(nic => new ManagementObject(nic)).ToList());
+                .Select((nic, index) => new ManagementObject(nic, index)).ToList());
         }
     }
 }

@@ -32,6 +32,18 @@ namespace LockyWinBlocker.Tests
                 await controler.getChildProfile();
                 controler.AdultContentSetting();
                 Assert.Equal(before, NetworkManagement.GetDNS());
+                NetworkManagement.setDNS2("1.1.1.1,1.0.0.1");
+                Assert.Equal(new[] { "1.1.1.1", "1.0.0.1" }, NetworkManagement.GetDNS());
+
+                // An adapter without DNS servers: switching the filter off leaves it so, on sets it.
+                NetworkManagement.setDNS(new string[0]);
+                controler.AdultContentSetting();
+                Assert.Null(NetworkManagement.GetDNS());
+                machine.SetProfile(new { adultContentLocked = true });
+                await controler.getChildProfile();
+                controler.AdultContentSetting();
+                Assert.Equal(new[] { "185.228.168.168", "185.228.169.168" }, NetworkManagement.GetDNS());
+                NetworkManagement.UnsetDNS();
                 Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\LockyWinBlocker", false);
             }
         }

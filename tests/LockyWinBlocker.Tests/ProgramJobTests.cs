@@ -5,6 +5,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -117,6 +118,46 @@ namespace LockyWinBlocker.Tests
                     ui.RunToEnd(() => click("Restart "));
                     Assert.Equal(new[] { "Gra" }, machine.Server.Applications[TestMachine.ChildId].PropertyValues().Select(name => (string)name));
                     AssertSyncedMessages(click("Komunikaty systemu"));
+                });
+            }
+        }
+
+        [Fact]
+        public void UnpairingFromTheMenuStopsTheBlocking()
+        {
+            using (TestMachine machine = new TestMachine())
+            {
+                machine.AddApp("Gra");
+                machine.SetProfile(new { lockMode = "MANUAL", applicationsLocked = true, blocked = new[] { "Gra" } });
+                WinRegistryServices.RegistryWinLocky(TestMachine.ChildId, TestMachine.Pin);
+                // The PIN dialog is answered with the right PIN once it shows.
+                EventHandler answerPin = (sender, e) =>
+                {
+                    foreach (WalidacjaPinu dialog in Application.OpenForms.OfType<WalidacjaPinu>().Where(dialog => dialog.Visible).ToList())
+                    {
+                        dialog.Controls["code"].Text = TestMachine.Pin;
+                        ((Button)dialog.Controls["Pozytywny"]).PerformClick();
+                    }
+                };
+                WithShownForm((form, click, ui) =>
+                {
+                    const BindingFlags privateMember = BindingFlags.NonPublic | BindingFlags.Instance;
+                    System.Windows.Forms.Timer blockApp = (System.Windows.Forms.Timer)typeof(Form1).GetField("BlockApp", privateMember).GetValue(form);
+                    ui.RunToEnd(form.initLockyBlocker);
+                    ui.RunToEnd(() => typeof(Form1).GetMethod("getProfileTimer_Tick", privateMember).Invoke(form, new object[] { null, EventArgs.Empty }));
+                    Assert.True(blockApp.Enabled);
+
+                    Application.Idle += answerPin;
+                    try
+                    {
+                        ui.RunToEnd(() => click("Rozparowanie"));
+                    }
+                    finally
+                    {
+                        Application.Idle -= answerPin;
+                    }
+                    Assert.Contains(click("Komunikaty systemu"), line => line.EndsWith("Aplikacja została rozparowana z serwerem."));
+                    Assert.False(blockApp.Enabled);
                 });
             }
         }

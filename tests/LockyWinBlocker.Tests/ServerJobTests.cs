@@ -54,6 +54,14 @@ namespace LockyWinBlocker.Tests
                 Assert.Equal(new[] { "Gra" }, controler.getLockedApplictions().Select(app => app.DisplayName));
                 Assert.Single(controler.getLockedExeFile());
                 Assert.True(controler.isAppLocked_manual());
+
+                // Unblocked for two fetches, then blocked again: nothing is passed back to allow.
+                machine.SetProfile(new { lockMode = "MANUAL" });
+                await controler.getChildProfile();
+                await controler.getChildProfile();
+                machine.SetProfile(new { lockMode = "MANUAL", applicationsLocked = true, blocked = new[] { "Gra" } });
+                await controler.getChildProfile();
+                Assert.Empty(controler.getAllowFile());
             }
         }
 
