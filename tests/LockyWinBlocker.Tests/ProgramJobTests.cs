@@ -10,6 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace LockyWinBlocker.Tests
 {
@@ -130,31 +131,29 @@ namespace LockyWinBlocker.Tests
                 machine.AddApp("Gra");
                 machine.SetProfile(new { lockMode = "MANUAL", applicationsLocked = true, blocked = new[] { "Gra" } });
                 WinRegistryServices.RegistryWinLocky(TestMachine.ChildId, TestMachine.Pin);
-                // The PIN dialog is answered with the right PIN once it shows.
-                EventHandler answerPin = (sender, e) =>
-                {
-                    foreach (WalidacjaPinu dialog in Application.OpenForms.OfType<WalidacjaPinu>().Where(dialog => dialog.Visible).ToList())
-                    {
-                        dialog.Controls["code"].Text = TestMachine.Pin;
-                        ((Button)dialog.Controls["Pozytywny"]).PerformClick();
-                    }
-                };
                 WithShownForm((form, click, ui) =>
                 {
                     const BindingFlags privateMember = BindingFlags.NonPublic | BindingFlags.Instance;
-                    System.Windows.Forms.Timer blockApp = (System.Windows.Forms.Timer)typeof(Form1).GetField("BlockApp", privateMember).GetValue(form);
+                    Timer blockApp = (Timer)typeof(Form1).GetField("BlockApp", privateMember).GetValue(form);
                     ui.RunToEnd(form.initLockyBlocker);
                     ui.RunToEnd(() => typeof(Form1).GetMethod("getProfileTimer_Tick", privateMember).Invoke(form, new object[] { null, EventArgs.Empty }));
                     Assert.True(blockApp.Enabled);
 
-                    Application.Idle += answerPin;
-                    try
+                    // The PIN dialog is answered with the right PIN once it shows; what the
+                    // unpairing awaits then comes back to this test's context, not the dialog's.
+                    using (Timer answerPin = new Timer { Interval = 100 })
                     {
+                        answerPin.Tick += (sender, e) =>
+                        {
+                            foreach (WalidacjaPinu dialog in Application.OpenForms.OfType<WalidacjaPinu>().Where(dialog => dialog.Visible).ToList())
+                            {
+                                dialog.Controls["code"].Text = TestMachine.Pin;
+                                ((Button)dialog.Controls["Pozytywny"]).PerformClick();
+                                SynchronizationContext.SetSynchronizationContext(ui);
+                            }
+                        };
+                        answerPin.Start();
                         ui.RunToEnd(() => click("Rozparowanie"));
-                    }
-                    finally
-                    {
-                        Application.Idle -= answerPin;
                     }
                     Assert.Contains(click("Komunikaty systemu"), line => line.EndsWith("Aplikacja została rozparowana z serwerem."));
                     Assert.False(blockApp.Enabled);
