@@ -4,10 +4,10 @@ namespace LockyWinBlocker.Models
     {
         public string file { get; set; }
         public string appName { get; set; }
-        public BlockedFileStructure(string x, string y)
+        public BlockedFileStructure(string processName, string displayName)
         {
-            file = x;
-            appName = y;
+            file = processName;
+            appName = displayName;
         }
     }
 }

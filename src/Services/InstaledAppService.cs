@@ -506,7 +506,7 @@ namespace LockyWinBlocker.Services
         /// Static form of getfromStartProgramsDict that fills exePath on matched entries and
         /// returns them without moving anything between lists.
         /// </summary>
-        public static List<InstalledAppDto> getStartDict(string directSearch, List<InstalledAppDto> app1)
+        public static List<InstalledAppDto> getStartDict(string directSearch, List<InstalledAppDto> referenceList)
         {
 
 
@@ -515,7 +515,7 @@ namespace LockyWinBlocker.Services
             string linkpath = "";
             foreach (string dirname in stringHelperServices.extractStore(directSearch))
             {
-                tmpInstalled = stringHelperServices.IsDirNameinList(app1, dirname);
+                tmpInstalled = stringHelperServices.IsDirNameinList(referenceList, dirname);
                 if (tmpInstalled != null)
                     programDir.Add(tmpInstalled);
             }

@@ -8,11 +8,11 @@ namespace LockyWinBlocker.Models.dto
         public string DisplayName { get; set; }
         public List<string> exePath {get; set;}
 
-        public BlockedAppDto(string param1, string param2, List<string> param3 = null)
+        public BlockedAppDto(string klucz, string displayName, List<string> exefile = null)
         {
-            key = param1;
-            DisplayName = param2;
-            exePath = param3;
+            key = klucz;
+            DisplayName = displayName;
+            exePath = exefile;
         }
     }
 }
