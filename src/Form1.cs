@@ -219,8 +219,8 @@ namespace LockyWinBlocker
 
         private async void stanPolaczeniaZSerweremToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string children = await mainControler.loginToServer();
-            if (children != "")
+            string accessToken = await mainControler.loginToServer();
+            if (accessToken != "")
             {
                 MessageBox.Show("Polaczenie prawidłowe. Serwer odpowiada poprawnie");
             }
@@ -256,16 +256,16 @@ namespace LockyWinBlocker
         private async void rozparowanieToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string pin = "";
-            using (WalidacjaPinu testDialog = new WalidacjaPinu())
+            using (WalidacjaPinu inputForm = new WalidacjaPinu())
             {
-                testDialog.DisableLogin();
-                if (testDialog.ShowDialog(this) == DialogResult.OK)
+                inputForm.DisableLogin();
+                if (inputForm.ShowDialog(this) == DialogResult.OK)
                 {
-                    pin = testDialog.pin;
+                    pin = inputForm.pin;
                     // The PIN is checked against the controller's token, not the registry. For
                     // unparing, a single space " " signals failure, which differs from the
                     // empty-string checks used elsewhere.
-                    if (testDialog.pin == mainControler.token.pin)
+                    if (inputForm.pin == mainControler.token.pin)
                     {
                         if (await mainControler.unparing(pin) == " ")
                         {

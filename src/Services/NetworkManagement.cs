@@ -162,15 +162,15 @@ namespace LockyWinBlocker.Services
 				if ((bool)obj["IPEnabled"] && obj["Description"].ToString().Contains(activeNetworkAdapter.Description))
 				{
 					
-					ManagementBaseObject setWINS = obj.GetMethodParameters("SetDNSServerSearchOrder");
+					ManagementBaseObject setDNS = obj.GetMethodParameters("SetDNSServerSearchOrder");
 
-					if (setWINS != null)
+					if (setDNS != null)
 					{
 
 					// A null server list returns the adapter to automatic DNS.
-					setWINS["DNSServerSearchOrder"] = null;
+					setDNS["DNSServerSearchOrder"] = null;
 
-					obj.InvokeMethod("SetDNSServerSearchOrder", setWINS, null);
+					obj.InvokeMethod("SetDNSServerSearchOrder", setDNS, null);
 				}
 		}
 			}

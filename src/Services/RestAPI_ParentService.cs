@@ -88,7 +88,7 @@ namespace LockyWinBlocker.Services
         {
             return accessT;
         }
-        public void seAccessToken(string token)
+        public void setAccessToken(string token)
         {
             accessT = token;
         }
