@@ -89,12 +89,8 @@ namespace LockyWinBlocker.Controlers
         /// </summary>
         public async Task<string> AttachtoParentServer()
         {
-            
-            ParentInitData parentInitData = this.token;
-           
             // The returned token is stored on the shared token object, so later logins reuse it.
-            String reftoken = await this.childService.paring(url + "pair", this.token.login, this.token.pin);
-            parentInitData.refreshToken = reftoken;
+            this.token.refreshToken = await this.childService.paring(url + "pair", this.token.login, this.token.pin);
             String acctoken = await this.childService.login(url + "login", this.token.refreshToken);
             return acctoken;
         }
@@ -108,11 +104,7 @@ namespace LockyWinBlocker.Controlers
 
         public async Task<string> ParowanieZServerem()
         {
-           
-            ParentInitData parentInitData = this.token;
-           
-            String reftoken = await this.childService.paring(url + "pair", this.token.login, this.token.pin);
-            parentInitData.refreshToken = reftoken;
+            this.token.refreshToken = await this.childService.paring(url + "pair", this.token.login, this.token.pin);
             return this.token.refreshToken;
         }
 
@@ -172,14 +164,13 @@ namespace LockyWinBlocker.Controlers
         public async Task<String> getChildProfile()
         {
             List<String> oldexeList = new List<String>();
-            ChildProfileDto tmpProfile = new ChildProfileDto();
             String wynik = "";
             foreach (String item in this.blockedFullExeFile)
             {
                 oldexeList.Add(item);
             }
             
-            tmpProfile = await this.childService.getChildProfile(url + "profile");
+            ChildProfileDto tmpProfile = await this.childService.getChildProfile(url + "profile");
             // On a null response the old profile is kept, the result stays "", and the lists are
             // still rebuilt from the old profile.
             if (tmpProfile != null)

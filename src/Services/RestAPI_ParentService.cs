@@ -31,8 +31,7 @@ namespace LockyWinBlocker.Services
 
                 if (str != "ERROR")
                 {
-                    PairingResponse paringResp = new PairingResponse();
-                    paringResp = JsonConvert.DeserializeObject<PairingResponse>(str);
+                    PairingResponse paringResp = JsonConvert.DeserializeObject<PairingResponse>(str);
                     refreshT = paringResp.refreshToken;
                 }
                 else
@@ -69,8 +68,7 @@ namespace LockyWinBlocker.Services
 
                 if (str != "ERROR")
                 {
-                    LoginResponse logResp = new LoginResponse();
-                    logResp = JsonConvert.DeserializeObject<LoginResponse>(str);
+                    LoginResponse logResp = JsonConvert.DeserializeObject<LoginResponse>(str);
                     accessT = logResp.accessToken;
                 }
                 else
