@@ -532,7 +532,6 @@ namespace LockyWinBlocker.Services
                         linkpath = stringHelperServices.GetShortcutInfo(dir);
                     if (linkpath != "")
                     {
-                        Path.GetExtension(linkpath);
                         // Here any target file name containing "instal" is rejected, which also
                         // covers "install" and "installer".
                         if (Path.GetExtension(linkpath).ToLower().Contains(".exe") && !Path.GetFileName(linkpath).ToLower().Contains("instal"))
@@ -606,7 +605,6 @@ namespace LockyWinBlocker.Services
                         linkpath = stringHelperServices.GetShortcutInfo(dir);
                     if (linkpath != "")
                     {
-                        Path.GetExtension(linkpath);
                         if (Path.GetExtension(linkpath).ToLower().Contains(".exe") && !Path.GetFileName(linkpath).ToLower().Contains("instal"))
                         {
 

@@ -41,7 +41,6 @@ namespace LockyWinBlocker.Services
                 while (processes.Length != 0)
                 {
                     var process = processes[0];
-                    var name = process.ProcessName;
 
                     process.Kill();
                     process.WaitForExit();
